@@ -83,11 +83,16 @@ namespace MVPSystem
 					TestSetting((MvpSettings)n.Data);
 				} else if(Commands.Command_CancelSettings.Equals(n.Command)) {
 					CancelTest((MvpSettings)n.Data);
+				} else if(Commands.Command_GetSettings.Equals(n.Command)) {
+					// Read again and shown again, as when the screen opens.
+					SettingsMenuScreen sett = (SettingsMenuScreen)CurrentScreen;
+					sett.Settings = GetSetting();
+					CurrentScreen.Show();
 				}
 			} else if(o is FileInfo) {		// Play file
 				FileInfo f = (FileInfo)o;
 				PlayFile(f);
-			} else if(o is MvpSetting) {
+			} else if(o is MvpSettings) {
 				MvpSettings i = (MvpSettings)o;
 				TestSetting(i);
 			}

@@ -20,7 +20,7 @@ namespace MVPSystem
 		protected int m_selectedItem = 0;
 		protected int m_topItem = 0;
 		/// <summary>
-		/// Reads index 0 without a check, so an empty list throws here.
+		/// Reads the selected index without a check, so it suits only a list that is not empty.
 		/// </summary>
 		public object SelectedItem {
 			get {
@@ -115,7 +115,9 @@ namespace MVPSystem
 				Up(maxItems);
 				return true;
 			} else if(keyData == Keys.Enter) {
-				OnSelected(Items[m_selectedItem]);
+				// An empty list, as in a folder with nothing to show, selects nothing.
+				if(Items.Count > 0)
+					OnSelected(Items[m_selectedItem]);
 				return true;
 			} else {
 				return false;

@@ -1,8 +1,34 @@
+using System;
 using MVPLib;
 using MVPLib.Server;
 
 namespace MVPSystem
 {
+	#region commands
+	/// <summary>
+	/// MVP Commands are all listed here
+	/// </summary>
+	public enum Commands
+	{
+		/// <summary>
+		/// Values follow declaration order from zero, so inserting a member renumbers the ones
+		/// after it.
+		/// </summary>
+		Command_Settings,
+		Command_SaveSettings,
+		Command_TestSettings,
+		Command_GetSettings,
+		Command_CancelSettings
+	};
+	#endregion
+
+	#region events
+	/// <summary>
+	/// Delegate that is fired when a user selects a menu item
+	/// </summary>
+	public delegate void MenuItemSelectedDelegate(object o);
+	#endregion
+
 	/// <summary>
 	/// Summary description for MvpSystem.
 	/// </summary>
@@ -16,9 +42,11 @@ namespace MVPSystem
 		/// </summary>
 		public MvpSystem()
 		{
-			// The server is created and subscribed here.
+			// The server is created, subscribed and started here; subscribing before Start lets a
+			// client connecting at once still get a controller.
 			m_server = new MvpServer();
 			m_server.ClientConnected += new ClientConnectedDelegate(m_server_ClientConnected);
+			m_server.Start();
 		}
 
 		/// <summary>

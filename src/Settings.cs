@@ -32,9 +32,14 @@ namespace MVPSystem
 	{
 		#region ctor
 		/// <summary>
-		/// Defaults apply to every new instance, including the static one used before any Load.
+		/// A new instance starts empty, as XmlSerializer needs, so a loaded file's lists replace the
+		/// defaults; the defaults apply to the static instance used before any Load.
 		/// </summary>
 		public Settings()
+		{
+		}
+
+		private Settings(bool withDefaults)
 		{
 			m_filters.Add(".mpg");
 			m_filters.Add(".mpeg");
@@ -48,7 +53,7 @@ namespace MVPSystem
 
 		#region static members
 
-		protected static Settings m_instance = new Settings();
+		protected static Settings m_instance = new Settings(true);
 
 		#endregion
 
