@@ -26,7 +26,8 @@ namespace MediaUtils
 		/// 25 and 50 frames a second are PAL; other rates are taken as NTSC.
 		/// </summary>
 		public bool IsPAL() {
-			return Math.Round(FrameRate) == 25 || Math.Round(FrameRate) == 50;
+			double fps = Math.Round(FrameRate);
+			return fps == 25 || fps == 50;
 		}
 
 		public static MediaInfo GetMediaInfo(string path) {

@@ -97,8 +97,7 @@ namespace MVPSystem.Tests
 			Directory.CreateDirectory(dir);
 			foreach(string f in files) {
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, f)));
-				if(!f.EndsWith("/"))
-					File.WriteAllText(Path.Combine(dir, f), "");
+				File.WriteAllText(Path.Combine(dir, f), "");
 			}
 			return dir;
 		}
