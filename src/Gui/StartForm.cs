@@ -144,9 +144,9 @@ namespace MVPSystem.Gui
 		private void menuItem2_Click(object sender, System.EventArgs e)
 		{
 			// Overwrites the same relative file that LoadSettings reads at startup.
-			XmlWriter w = new XmlTextWriter("mvpsystem.config.xml",Encoding.UTF8);
-			Settings.Instance.Save(w);
-			w.Close();
+			// Closed even when Save throws, so the file is not left open.
+			using(XmlWriter w = new XmlTextWriter("mvpsystem.config.xml",Encoding.UTF8))
+				Settings.Instance.Save(w);
 		}
 	}
 }
