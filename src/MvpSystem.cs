@@ -57,7 +57,7 @@ namespace MVPSystem
 		private void m_server_ClientConnected(MvpClient cli, bool isReconnect) {
 			// The controller is kept alive only through its subscription to the client's
 			// KeyPressed event.
-			MVPSystem.MvpMediaController ctrl = new MvpMediaController(cli);
+			new MvpMediaController(cli);
 		}
 	}
 }
