@@ -45,7 +45,6 @@ namespace MVPSystem
 		/// </summary>
 		public override bool KeyPress(Keys keyData)
 		{
-			int maxItems = 460 / m_context.MenuFont.Height;
 			if(SelectedItem is SettingMenuItem) {
 				if(keyData == Keys.Right) {
 					SettingMenuItem sel = (SettingMenuItem)SelectedItem;
