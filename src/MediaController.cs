@@ -93,8 +93,8 @@ namespace MVPSystem
 				FileInfo f = (FileInfo)o;
 				PlayFile(f);
 			} else if(o is MvpSettings) {
-				MvpSettings i = (MvpSettings)o;
-				TestSetting(i);
+				MvpSettings s = (MvpSettings)o;
+				TestSetting(s);
 			}
 		}
 		protected string Transcode(MediaInfo mInfo) {
